@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class LerpBottom : MonoBehaviour
+{
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}
