@@ -48,8 +48,8 @@ namespace UnityEngine
             return (T)map[original];
         }
 
-        // Takes effect at the end of the frame.
-        public static void Destroy(Object obj) => Engine.doomed.Add(obj as GameObject ?? (obj as Component).gameObject);
+        // Takes effect at the end of the frame. The scripts destroy whole objects only.
+        public static void Destroy(Object obj) => Engine.doomed.Add((GameObject)obj);
     }
 
     public sealed class GameObject : Object
