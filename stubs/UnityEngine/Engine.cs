@@ -74,7 +74,6 @@ namespace UnityEngine
             foreach (Routine r in routines.ToArray()) if (r.Ready) r.Step();
             foreach (GameObject g in doomed) Kill(g);
             doomed.Clear();
-            routines.RemoveAll(r => r.owner.Dead);
             if (reload)
             {
                 reload = false;
