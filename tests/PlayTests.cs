@@ -205,16 +205,12 @@ public class PlayTests
         string output = Run.Output(() =>
         {
             Run.AtBottom();
-            Game.Command("wait 1.1");
+            Game.Command("wait 0.1");
+            Assert.Equal("lose", Run.Find<AudioSource>("AudioManager").played.name);
+            Game.Command("wait 1");
         });
-        Assert.Equal("lose", Run.Find<AudioSource>("AudioManager").played.name);
         Assert.Equal(5, PlayerPrefs.GetInt("highscore"));
         Assert.Contains("Error Uploading", output);
-        output = Run.Output(() =>
-        {
-            Run.AtBottom();
-            Engine.Frame();
-        });
         Assert.Contains("ad: video", output);
         Assert.Null(GameObject.Find("GameController"));
     }
@@ -232,8 +228,11 @@ public class PlayTests
             Run.AtBottom();
             Game.Command("wait 4.1");
             Assert.Equal("backcont", Run.Find<Animator>("ContinuePanel").trigger);
-            Assert.Equal("lose", Run.Find<AudioSource>("AudioManager").played.name);
+            AudioSource audio = Run.Find<AudioSource>("AudioManager");
+            Assert.Equal("lose", audio.played.name);
+            audio.played = null;
             string output = Run.Output(() => Game.Command("wait 1"));
+            Assert.Null(audio.played);   // the lose clip and the upload are not repeated when the wait ends
             Assert.Contains("ad: video", output);
             Assert.Equal(0, GameController.score);
             Assert.Equal(9, PlayerPrefs.GetInt("highscore"));

@@ -28,6 +28,8 @@ public class GameOverBottom : MonoBehaviour {
 		yield return new WaitForSeconds (1f);
 		waitedUpload = false;
 		loadlevel = true;
+		Application.LoadLevel(Application.loadedLevel);
+		adman.ShowVideo ();
 	}
 
 

@@ -113,7 +113,6 @@ public class RPB : MonoBehaviour {
 	public IEnumerator waitUpload(){
 
 		yield return new WaitForSeconds (1f);
-		waitedUpload = false;
 		loadlevel = true;
 	}
 }
