@@ -205,13 +205,14 @@ public class PlayTests
         string output = Run.Output(() =>
         {
             Run.AtBottom();
+            Run.AtBottom();
             Game.Command("wait 0.1");
             Assert.Equal("lose", Run.Find<AudioSource>("AudioManager").played.name);
             Game.Command("wait 1");
         });
         Assert.Equal(5, PlayerPrefs.GetInt("highscore"));
         Assert.Contains("Error Uploading", output);
-        Assert.Contains("ad: video", output);
+        Assert.Single(output.Split('\n'), line => line == "ad: video");
         Assert.Null(GameObject.Find("GameController"));
     }
 
