@@ -36,7 +36,7 @@ public class RedZone : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (sr.enabled) {
-			sr.color = Color.Lerp ((Color)new Color32 (243, 84, 84, 80), (Color)new Color32 (146, 14, 14, 80), Mathf.PingPong (Time.time * 1, 1));
+			sr.color = Color.Lerp (new Color32 (243, 84, 84, 80), new Color32 (146, 14, 14, 80), Mathf.PingPong (Time.time * 1, 1));
 		}
 	}
 }
