@@ -72,7 +72,6 @@ public class BallController : MonoBehaviour
     {
         if (collision.gameObject.tag == "Box")
         {
-            SpriteRenderer[] boxColorreset = collision.gameObject.GetComponentsInChildren<SpriteRenderer>();
             if (doubleDmg)
             {
                 collision.gameObject.GetComponent<Box>().Health -= 2;
@@ -121,7 +120,7 @@ public class BallController : MonoBehaviour
             nextBallSpeed = 0.075f;
             if (FrenzyShown == false)
             {
-                GameObject frenzy = Instantiate(FrenzyText, new Vector3(FrenzyText.transform.position.x, FrenzyText.transform.position.y, FrenzyText.transform.position.z), Quaternion.identity);
+                Instantiate(FrenzyText, new Vector3(FrenzyText.transform.position.x, FrenzyText.transform.position.y, FrenzyText.transform.position.z), Quaternion.identity);
                 FrenzyShown = true;
             }
         }
@@ -131,7 +130,7 @@ public class BallController : MonoBehaviour
             nextBallSpeed = 0.035f;
             if (Frenzy2Shown == false)
             {
-                GameObject frenzy2 = Instantiate(FrenzyText, new Vector3(FrenzyText.transform.position.x, FrenzyText.transform.position.y, FrenzyText.transform.position.z), Quaternion.identity);
+                Instantiate(FrenzyText, new Vector3(FrenzyText.transform.position.x, FrenzyText.transform.position.y, FrenzyText.transform.position.z), Quaternion.identity);
                 Frenzy2Shown = true;
             }
         }

@@ -183,8 +183,8 @@ public class Box : MonoBehaviour
         {
             if (isCircle)
             {
-                GameObject ballpopup = Instantiate(BallPopup, transform.position, Quaternion.identity);
-                BallController ballprefab = Instantiate(ballPrefab, new Vector3(ballPrefab.transform.position.x, ballPrefab.transform.position.y, ballPrefab.transform.position.z), Quaternion.identity);
+                Instantiate(BallPopup, transform.position, Quaternion.identity);
+                Instantiate(ballPrefab, new Vector3(ballPrefab.transform.position.x, ballPrefab.transform.position.y, ballPrefab.transform.position.z), Quaternion.identity);
                 GameController.totalBalls += 1;
 
             }

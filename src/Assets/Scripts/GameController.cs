@@ -35,7 +35,7 @@ public class GameController : MonoBehaviour {
 			SpawnBoxRow();
 
 			for(int i=1; i<=totalBalls; i++){
-				BallController created_boll = Instantiate(BollPrefab, new Vector3(BollPrefab.transform.position.x, BollPrefab.transform.position.y, BollPrefab.transform.position.z), Quaternion.identity);
+				Instantiate(BollPrefab, new Vector3(BollPrefab.transform.position.x, BollPrefab.transform.position.y, BollPrefab.transform.position.z), Quaternion.identity);
 			}
 
 		}
@@ -84,7 +84,7 @@ public class GameController : MonoBehaviour {
 	}
 
 	public void spawnBall(){
-		BallController created_boll = Instantiate(BollPrefab, new Vector3(BollPrefab.transform.position.x, BollPrefab.transform.position.y, BollPrefab.transform.position.z), Quaternion.identity);
+		Instantiate(BollPrefab, new Vector3(BollPrefab.transform.position.x, BollPrefab.transform.position.y, BollPrefab.transform.position.z), Quaternion.identity);
 	}
 		
 	IEnumerator waitForNewRow(){

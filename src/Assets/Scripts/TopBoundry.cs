@@ -8,7 +8,7 @@ public class TopBoundry : MonoBehaviour {
 		if (coll.gameObject.tag == "Ball") {
 			Destroy (coll.gameObject);
 
-			BallController created_boll = Instantiate(BollPrefab, new Vector3(BollPrefab.transform.position.x, BollPrefab.transform.position.y, BollPrefab.transform.position.z), Quaternion.identity);
+			Instantiate(BollPrefab, new Vector3(BollPrefab.transform.position.x, BollPrefab.transform.position.y, BollPrefab.transform.position.z), Quaternion.identity);
 		}
 	}
 
