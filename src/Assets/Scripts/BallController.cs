@@ -94,22 +94,22 @@ public class BallController : MonoBehaviour
         starttime = Time.timeSinceLevelLoad;
         if (doubleDmg)
         {
-            SpriteRenderer spriterenderer1 = GetComponent<SpriteRenderer>();
-            TrailRenderer trailRenderer1 = GetComponent<TrailRenderer>();
-            spriterenderer1.color = new Color32(228, 58, 58, 255);
-            trailRenderer1.endColor = new Color32(228, 58, 58, 255);
-            trailRenderer1.startColor = new Color32(200, 30, 30, 255);
-            trailRenderer1.time = 0.08f;
+            SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer>();
+            TrailRenderer trailRenderer = GetComponent<TrailRenderer>();
+            spriteRenderer.color = new Color32(228, 58, 58, 255);
+            trailRenderer.endColor = new Color32(228, 58, 58, 255);
+            trailRenderer.startColor = new Color32(200, 30, 30, 255);
+            trailRenderer.time = 0.08f;
 
         }
         else
         {
-            SpriteRenderer spriterenderer1 = GetComponent<SpriteRenderer>();
-            TrailRenderer trailRenderer1 = GetComponent<TrailRenderer>();
-            spriterenderer1.color = new Color32(255, 255, 255, 255);
-            trailRenderer1.endColor = new Color32(173, 173, 173, 255);
-            trailRenderer1.startColor = new Color32(173, 173, 173, 255);
-            trailRenderer1.time = 0.05f;
+            SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer>();
+            TrailRenderer trailRenderer = GetComponent<TrailRenderer>();
+            spriteRenderer.color = new Color32(255, 255, 255, 255);
+            trailRenderer.endColor = new Color32(173, 173, 173, 255);
+            trailRenderer.startColor = new Color32(173, 173, 173, 255);
+            trailRenderer.time = 0.05f;
         }
         colliderr = GetComponent<CircleCollider2D>();
         rb = GetComponent<Rigidbody2D>();
